@@ -125,7 +125,6 @@ namespace LastStarFighter
         public void restartGameplay()
         {
             mNumberOfShipsToBuild = 1;
-            startGameplay();
             mP1Deaths = 0;
             mP1Kills = 0;
             mP1Lives = 2;
@@ -147,6 +146,7 @@ namespace LastStarFighter
                 mSolar = new RingSystem(mWorldBounds, mSunStageFactor);
             else
                 mSolar = new SunnySystem(mWorldBounds, mSunStageFactor);
+            startGameplay();
         }
 
         //starts the gameplay
