@@ -18,6 +18,14 @@ namespace LastStarFighter
         private Label mPlayer2Stats;
         private Label mGameStats;
 
+        internal ComboBox mPlayers;
+        internal ComboBox mPlayer1Ship;
+        internal ComboBox mPlayer2Ship;
+        internal Button mPlayer2Color;
+        internal ComboBox mBounds;
+        internal NumericUpDown mEnemies;
+        internal NumericUpDown mLevel;
+
         private int mP1Lives = -1, mP1Deaths, mP1Kills, mP1MissilesLeft;
         private int mP2Lives = -1, mP2Deaths, mP2Kills, mP2MissilesLeft;
 
@@ -43,6 +51,20 @@ namespace LastStarFighter
             mGameStats = addLabel(390, 450);
             Controls.AddRange(new Control[] { mGameView, PlayerViewHandler.mSubWindow1, PlayerViewHandler.mSubWindow2, echo });
 
+            mPlayers = addChoice("Players", 0, 0, playersChanged, "1", "2");
+            mPlayer1Ship = addChoice("Player 1 ship", 1, 0, shipChanged, "Classic", "Bird Wing", "V-Wing");
+            addOption("Player 1 colour", 2, addButton("Choose...", 0, 0, chooseColor));
+            mPlayer2Ship = addChoice("Player 2 ship", 3, 0, shipChanged, "Classic", "Bird Wing", "V-Wing");
+            mPlayer2Color = addButton("Choose...", 0, 0, chooseColor);
+            addOption("Player 2 colour", 4, mPlayer2Color);
+            mPlayer2Ship.Enabled = mPlayer2Color.Enabled = false;
+            mBounds = addChoice("World bounds", 5, 1, boundsChanged, "Scrolling", "Bounded", "Wrapped");
+            mEnemies = addNumber("Enemy ships (on Restart level)", 6, 4, enemiesChanged);
+            mLevel = addNumber("Level (on Restart level)", 7, 100, levelChanged);
+            addButton("New game", 820, 600, newGame);
+            addButton("Restart level", 905, 600, restartLevel);
+            addButton("Pause", 990, 600, pause);
+
             mController = new Controller();
             Program.getModel().setNumberPlayers(1);
             newGame(null, EventArgs.Empty);
@@ -61,10 +83,114 @@ namespace LastStarFighter
             return label;
         }
 
+        private void addOption(string text, int row, Control control)
+        {
+            Label label = new Label();
+            label.Text = text;
+            label.SetBounds(820, 352 + row * 31, 140, 30);
+            control.SetBounds(965, 350 + row * 31, 105, 24);
+            Controls.Add(label);
+            Controls.Add(control);
+        }
+
+        private ComboBox addChoice(string text, int row, int selected, EventHandler changed, params string[] items)
+        {
+            ComboBox choice = new ComboBox();
+            choice.DropDownStyle = ComboBoxStyle.DropDownList;
+            choice.Items.AddRange(items);
+            choice.SelectedIndex = selected;
+            choice.SelectedIndexChanged += changed;
+            addOption(text, row, choice);
+            return choice;
+        }
+
+        private NumericUpDown addNumber(string text, int row, int maximum, EventHandler changed)
+        {
+            NumericUpDown number = new NumericUpDown();
+            number.Minimum = 1;
+            number.Maximum = maximum;
+            number.ValueChanged += changed;
+            addOption(text, row, number);
+            return number;
+        }
+
+        private Button addButton(string text, int x, int y, EventHandler click)
+        {
+            Button button = new Button();
+            button.Text = text;
+            button.SetBounds(x, y, 80, 26);
+            button.Click += click;
+            Controls.Add(button);
+            return button;
+        }
+
+        // A new game with one or two players; player 2's ship and colour act only with two.
+        private void playersChanged(object sender, EventArgs e)
+        {
+            Program.getModel().setNumberPlayers(mPlayers.SelectedIndex + 1);
+            mPlayer2Ship.Enabled = mPlayer2Color.Enabled = (mPlayers.SelectedIndex == 1);
+            newGame(sender, e);
+        }
+
+        private void shipChanged(object sender, EventArgs e)
+        {
+            if (sender == mPlayer1Ship)
+                Program.getModel().setPlayer1ShipType(mPlayer1Ship.SelectedIndex);
+            else
+                Program.getModel().setPlayer2ShipType(mPlayer2Ship.SelectedIndex);
+        }
+
+        private void chooseColor(object sender, EventArgs e)
+        {
+            using (ColorDialog dialog = new ColorDialog())
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    setShipColor(sender == mPlayer2Color ? 2 : 1, dialog.Color);
+            }
+        }
+
+        internal void setShipColor(int player, System.Drawing.Color color)
+        {
+            Microsoft.Xna.Framework.Graphics.Color shipColor = new Microsoft.Xna.Framework.Graphics.Color(color.R, color.G, color.B);
+            if (player == 1)
+                Program.getModel().setPlayer1ShipColor(shipColor);
+            else
+                Program.getModel().setPlayer2ShipColor(shipColor);
+        }
+
+        private void boundsChanged(object sender, EventArgs e)
+        {
+            Program.getModel().setWorldBounds(mBounds.SelectedIndex);
+        }
+
+        // Both take effect when the level restarts; a new game sets them back.
+        private void enemiesChanged(object sender, EventArgs e)
+        {
+            Program.getModel().setNumberAIShips((int)mEnemies.Value);
+        }
+
+        private void levelChanged(object sender, EventArgs e)
+        {
+            Program.getModel().setP1LevelValue((int)mLevel.Value);
+        }
+
+        internal void restartLevel(object sender, EventArgs e)
+        {
+            Program.getModel().restartModel();
+            Program.getModel().resetStopWatch();
+        }
+
+        internal void pause(object sender, EventArgs e)
+        {
+            Program.getModel().togglePause();
+        }
+
         internal void newGame(object sender, EventArgs e)
         {
             Program.getModel().restartGameplay();
             Program.getModel().resetStopWatch();
+            mEnemies.Value = Program.getModel().getNumberOfShips();
+            mLevel.Value = Program.getModel().getLevelOfDifficulty();
         }
 
         internal void tick(object sender, EventArgs e)

@@ -878,6 +878,7 @@ namespace LastStarFighter
             temp.setNewType(type);
 
             mAIList.append(temp);
+            mSelectedShip = temp;
             
             if (mGamePlayBegun)
             {
