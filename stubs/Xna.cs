@@ -11,12 +11,6 @@ namespace Microsoft.Xna.Framework
     public struct Vector2
     {
         public float X, Y;
-
-        public Vector2(float x, float y)
-        {
-            X = x;
-            Y = y;
-        }
     }
 
     public struct Vector3
@@ -87,11 +81,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator *(Vector3 a, float f)
         {
             return new Vector3(a.X * f, a.Y * f, a.Z * f);
-        }
-
-        public static Vector3 operator *(float f, Vector3 a)
-        {
-            return a * f;
         }
 
         public static Vector3 operator /(Vector3 a, float f)

@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using UWBGL_XNA_Lib13;
 using Xunit;
 
@@ -18,7 +19,7 @@ namespace LastStarFighter.Tests
         }
 
         [Fact]
-        public void BoltsHitAShipWhereItsHullIsAndOnlyWithinTwentyUnits()
+        public void BoltsHitAShipWhereItsHullIsAndOnlyWithinTwentyUnitsAndRumbleThePad()
         {
             using (new LastStarFighter())
             {
@@ -37,6 +38,8 @@ namespace LastStarFighter.Tests
                 model.updateSimulation();
 
                 Assert.Equal(95f, enemy.getHealth());
+                // a hit rumbles player 1's pad
+                Assert.Equal(0.5f, GamePad.getVibration(PlayerIndex.One, 0));
                 Assert.False(hit.stillAlive());
                 Assert.True(far.stillAlive());
             }
