@@ -1015,15 +1015,15 @@ namespace LastStarFighter
                     setScrollingBounds(true);
                     break;
                 case 1://bottom
-                    // The two fields now refer to the same box object. Changing the view's corners
-                    // or centre also changes the world bounds.
-                    mGameViewBounds = mWorldBounds;
+                    // The view takes the world's corners and stays a box of its own, so scrolling
+                    // later moves the view and not the world bounds.
+                    mGameViewBounds.setCorners(mWorldBounds.getMin(), mWorldBounds.getMax());
                     mXForm.toIdentity();
                     setScrollingBounds(false);
                     setWrappedBounds(false);                
                     break;
                 case 2://sides
-                    mGameViewBounds = mWorldBounds;
+                    mGameViewBounds.setCorners(mWorldBounds.getMin(), mWorldBounds.getMax());
                     mXForm.toIdentity();
                     setScrollingBounds(false);
                     setWrappedBounds(true);        

@@ -80,6 +80,16 @@ namespace LastStarFighter.Tests
                 player.getXFormInfo().setTranslation(new Vector3(0, 145, 0));
                 model.updateSimulation();
                 Assert.Equal(140f, player.getXFormInfo().getTranslation().Y, 0);
+
+                // scrolling moves the view alone; Bounded puts it back on the world
+                window.mBounds.SelectedIndex = 0;
+                player.getXFormInfo().setTranslation(new Vector3(0, 160, 0));
+                model.drawModel();
+                window.mBounds.SelectedIndex = 1;
+                Assert.Equal(new Vector3(-300, -150, 0), model.getGameViewBounds().getMin());
+                Assert.Equal(new Vector3(300, 150, 0), model.getGameViewBounds().getMax());
+                Assert.Equal(new Vector3(-300, -150, 0), model.getWorldBounds().getMin());
+                Assert.Equal(new Vector3(300, 150, 0), model.getWorldBounds().getMax());
             }
         }
 
