@@ -15,7 +15,7 @@ namespace LastStarFighter
         private Timer mTimer;
         private PlayerViewHandler mGameView;
         private Label mPlayer1Stats;
-        private Label mPlayer2Stats;
+        internal Label mPlayer2Stats;
         private Label mGameStats;
 
         internal ComboBox mPlayers;
@@ -124,11 +124,15 @@ namespace LastStarFighter
             return button;
         }
 
-        // A new game with one or two players; player 2's ship and colour act only with two.
+        // A new game with one or two players; player 2's ship, colour and stats act only with two.
         private void playersChanged(object sender, EventArgs e)
         {
             Program.getModel().setNumberPlayers(mPlayers.SelectedIndex + 1);
             mPlayer2Ship.Enabled = mPlayer2Color.Enabled = (mPlayers.SelectedIndex == 1);
+            // Clears player 2's stats and forgets the kept values, so that with two players the
+            // next refresh shows them again.
+            mPlayer2Stats.Text = "";
+            mP2Lives = -1;
             newGame(sender, e);
         }
 

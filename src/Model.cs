@@ -313,6 +313,7 @@ namespace LastStarFighter
                 if (mAIList.getItem(0).isDead()) //player 2 was destroyed
                 {
                     mP1Kills++;
+                    mP2Deaths++;
                     // Player 2 loses only when destroyed with 0 lives left. Starting from 2 lives,
                     // player 2 therefore gets three ships.
                     if (mP2Lives == 0) //if there are no more lives left it is gameover and player 1 wins

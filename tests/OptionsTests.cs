@@ -23,9 +23,24 @@ namespace LastStarFighter.Tests
                 window.mPlayers.SelectedIndex = 1;
                 Assert.NotNull(model.getPlayer2());
                 Assert.True(window.mPlayer2Ship.Enabled);
+                window.tick(null, EventArgs.Empty);
+                Assert.Contains("Lives: 2", window.mPlayer2Stats.Text);
+
+                // one player shows no player 2 stats; two again show them at the next refresh
+                window.mPlayers.SelectedIndex = 0;
+                window.tick(null, EventArgs.Empty);
+                Assert.Equal("", window.mPlayer2Stats.Text);
+                window.mPlayers.SelectedIndex = 1;
+                window.tick(null, EventArgs.Empty);
+                Assert.Contains("Lives: 2", window.mPlayer2Stats.Text);
+
+                // a destroyed player 2 is a death for player 2 and a kill for player 1
+                ModelTests.destroy(model.getPlayer2());
+                window.tick(null, EventArgs.Empty);
+                Assert.Contains("Deaths: 1", window.mPlayer2Stats.Text);
                 int lives = -1, deaths = -1, kills = -1, missiles = -1;
-                Assert.True(model.shouldUpdatePlayerTwo(ref lives, ref deaths, ref kills, ref missiles));
-                Assert.Equal(2, lives);
+                model.shouldUpdatePlayerOne(ref lives, ref deaths, ref kills, ref missiles);
+                Assert.Equal(1, kills);
             }
         }
 
