@@ -19,14 +19,15 @@ namespace LastStarFighter
         {
             mPlayer1 = GamePad.GetState(PlayerIndex.One);
             mPlayer2 = GamePad.GetState(PlayerIndex.Two);
-            // Connection flags come from the stored states, so they reflect the pads as last
-            // saved, not a fresh read.
             checkConnections();
         }
         public void checkConnections()
         {
+            // Reads the pads afresh, so a pad plugged in since the last check is found and polled.
+            mPlayer1 = GamePad.GetState(PlayerIndex.One);
             mP1Connected = mPlayer1.IsConnected;
 
+            mPlayer2 = GamePad.GetState(PlayerIndex.Two);
             mP2Connected = mPlayer2.IsConnected;
             
         }

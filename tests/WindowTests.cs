@@ -84,6 +84,16 @@ namespace LastStarFighter.Tests
                     window.tick(null, EventArgs.Empty);
                     Assert.Equal(fired + 1, model.getNumBlasterFire());
                     Assert.Equal(width / 1.5f, PlayerViewHandler.mSubWindow1.width());
+
+                    // a pad plugged in after the start is polled once the connections are checked
+                    GamePad.setState(PlayerIndex.One, new GamePadState());
+                    Controller controller = new Controller();
+                    GamePad.setState(PlayerIndex.One, pad);
+                    controller.checkConnections();
+                    pad.Buttons.RightShoulder = ButtonState.Pressed;
+                    GamePad.setState(PlayerIndex.One, pad);
+                    controller.pollPlayer1();
+                    Assert.Equal(width, PlayerViewHandler.mSubWindow1.width(), 3);
                 }
             }
             finally
