@@ -537,12 +537,13 @@ namespace LastStarFighter {
                     if (mOppShip != null) {
                         // towardTarget turns the ship as a side effect. The direction it returns
                         // is then replaced by the normalized current velocity, so the ship keeps
-                        // its heading of travel.
+                        // its heading of travel; a ship at rest has none and keeps the returned one.
                         vel = towardTarget(mOppShip.getXFormInfo().getTranslation());
                     }
                     Vector3 tempVel = mVelocity;
                     tempVel.Normalize();
-                    vel = tempVel;
+                    if (mVelocity.Length() > 0)
+                        vel = tempVel;
                 }          
             }
             
@@ -629,10 +630,10 @@ namespace LastStarFighter {
             else { // otherwise swap them
                 target = new Vector3(sunVector.Y, -1 * sunVector.X, (float)0.0);
             }
-            // if the opps ship position is greater or below an angle of pi/2 then the enemy
-            // is behind the ship so then target it to that way to go towards it
+            // if the angle between the opps ship position and the target is at most pi/2, that
+            // is a dot product that is not negative, the target goes that way towards it
             float dot = Vector3.Dot(oppShipPosition, target); 
-            if (dot <= 1.57) {
+            if (dot >= 0) {
                 target.Normalize();
                 // The per-component multiply gives 10 units along the normalized perpendicular.
                 // For example, target (0.6, 0.8) gives a velocity of (6, 8).

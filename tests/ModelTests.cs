@@ -117,6 +117,34 @@ namespace LastStarFighter.Tests
         }
 
         [Fact]
+        public void AnEnemyTurnsAsideFromTheSunTowardsItsOpponentAndStartsFromRest()
+        {
+            using (new LastStarFighter())
+            {
+                Model model = Program.getModel();
+                StarShip enemy = model.getTargetShip();
+                // at rest, far from its opponent and clear of the sun
+                enemy.getXFormInfo().setTranslation(new Vector3(250, 120, 0));
+                enemy.setVelocity(Vector3.Zero);
+                model.getPlayer1().getXFormInfo().setTranslation(new Vector3(-250, -120, 0));
+                enemy.update(0.01f, true);
+                Assert.False(float.IsNaN(enemy.getXFormInfo().getTranslation().X));
+                Assert.True(enemy.getVelocity().Length() > 0);
+
+                // heading into the sun with its opponent off to one side
+                UWB_BoundingSphere sun = model.getSolar().getBoundingSphere();
+                Vector3 edge = sun.getCenter() + new Vector3(sun.getRadius() + 5, 0, 0);
+                enemy.getXFormInfo().setTranslation(edge);
+                enemy.getXFormInfo().setRotationDegrees(0f);
+                enemy.setVelocity(new Vector3(-20, 0, 0));
+                model.getPlayer1().getXFormInfo().setTranslation(edge + new Vector3(0, 120, 0));
+                enemy.update(0.01f, true);
+                Vector3 velocity = enemy.getVelocity();
+                Assert.True(velocity.Y > System.Math.Abs(velocity.X));
+            }
+        }
+
+        [Fact]
         public void AStationStartsWithItsStrengthAndExplodesBelowOneHealth()
         {
             using (new LastStarFighter())
