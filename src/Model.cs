@@ -265,6 +265,7 @@ namespace LastStarFighter
                 mPlayer1 = createPlayerShip(mSolar.getPlayer1Start(),1);
                 mP1HealthBar.resetBar();
                 mP1Deaths++;
+                mP1KillsInARow = 0;
                 // Lives never drop below zero. Starting from 2, the first death leaves 1 and a
                 // respawn, and the second death reaches 0 and ends the game.
                 if (mP1Lives > 0)
@@ -352,6 +353,8 @@ namespace LastStarFighter
                         if (mAIList.getItem(i) == mSelectedShip)//select next ship if selected is removed
                             selectNextShip(); 
                         mAIList.deleteItem(i); //remove enemy from list, update the count of ships left
+                        if (mSelectedShipIndex > i) //the selected ship moved down a slot
+                            mSelectedShipIndex--;
                         mNumShipsDestroyed++;
                         mP1KillsInARow++; //use for point sequence
                         // Kills in a row scale the reward. Three kills in a row give 100 + 200 +

@@ -75,7 +75,7 @@ namespace LastStarFighter.Tests
             using (new LastStarFighter())
             {
                 Model model = Program.getModel();
-                model.setNumberAIShips(2);
+                model.setNumberAIShips(3);
                 model.restartModel();
                 StarShip first = model.getTargetShip();
                 UWB_Primitive part = ((UWB_PrimitiveList)first.getPrimitive()).primitiveAt(0);
@@ -84,12 +84,18 @@ namespace LastStarFighter.Tests
                 destroy(first);
                 Assert.NotEqual(before, part.getLocation());
                 Assert.Equal(100, model.getPlayer1Points());
-                Assert.Equal(1, model.getShipsLeft());
+                Assert.Equal(2, model.getShipsLeft());
                 Assert.NotSame(first, model.getTargetShip());
                 Assert.Equal(1, model.getLevelOfDifficulty());
 
                 destroy(model.getTargetShip());
                 Assert.Equal(300, model.getPlayer1Points());
+                Assert.False(model.getTargetShip().isExploded());
+
+                // player 1's death ends the run of kills
+                destroy(model.getPlayer1());
+                destroy(model.getTargetShip());
+                Assert.Equal(400, model.getPlayer1Points());
                 Assert.Equal("Advanced to Next Level!", UWB_Utility.mEchoTextBox.Text);
                 Assert.Equal(11, model.getLevelOfDifficulty());
             }
