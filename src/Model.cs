@@ -843,12 +843,11 @@ namespace LastStarFighter
             mPlayer1.setNewType(type);
 
 
-            // Opponent links are set only during play, when mAIList is expected to have an item 0.
-            if (mGamePlayBegun)
-            {
-                mPlayer1.setOpponentShip(mAIList.getItem(0));
-                mAIList.getItem(0).setOpponentShip(mPlayer1);
-            }
+            // The new ship keeps the selected target, and every enemy is pointed at it, during
+            // play or pause alike.
+            mPlayer1.setOpponentShip(mSelectedShip);
+            for (int i = 0; i < mAIList.count(); i++)
+                mAIList.getItem(i).setOpponentShip(mPlayer1);
         }
 
         //player 2 ship type
@@ -884,11 +883,8 @@ namespace LastStarFighter
             mAIList.append(temp);
             mSelectedShip = temp;
             
-            if (mGamePlayBegun)
-            {
-                mAIList.getItem(0).setOpponentShip(mPlayer1);
-                mPlayer1.setOpponentShip(mAIList.getItem(0));
-            }
+            mAIList.getItem(0).setOpponentShip(mPlayer1);
+            mPlayer1.setOpponentShip(mAIList.getItem(0));
         }
         //Resets elapsed time
         public void resetStopWatch()

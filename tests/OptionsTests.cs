@@ -13,6 +13,12 @@ namespace LastStarFighter.Tests
             return ((UWB_PrimitiveList)ship.getPrimitive()).primitiveAt(0).getFlatColor();
         }
 
+        // The ship that this ship's missiles home on, and that its AI flies at.
+        private static StarShip opponent(StarShip ship)
+        {
+            return (StarShip)typeof(StarShip).GetField("mOppShip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ship);
+        }
+
         [Fact]
         public void TwoPlayersPutPlayerTwosShipOnTheFieldAndItsStatsCount()
         {
@@ -54,6 +60,18 @@ namespace LastStarFighter.Tests
                 Assert.IsType<PrimitiveBirdWing>(model.getPlayer1().getPrimitive());
                 window.setShipColor(1, System.Drawing.Color.Blue);
                 Assert.Equal(new Microsoft.Xna.Framework.Graphics.Color(0, 0, 255), hullColor(model.getPlayer1()));
+
+                // while paused, against the second of two enemies: the new ship keeps the target
+                // and every enemy flies at it
+                model.setNumberAIShips(2);
+                model.restartModel();
+                model.selectNextShip();
+                window.pause(null, EventArgs.Empty);
+                window.mPlayer1Ship.SelectedIndex = 2;
+                Assert.Same(model.getTargetShip(), opponent(model.getPlayer1()));
+                Assert.Same(model.getPlayer1(), opponent(model.getTargetShip()));
+                model.selectNextShip();
+                Assert.Same(model.getPlayer1(), opponent(model.getTargetShip()));
             }
         }
 
@@ -69,6 +87,12 @@ namespace LastStarFighter.Tests
                 Assert.Same(model.getPlayer2(), model.getTargetShip());
                 window.setShipColor(2, System.Drawing.Color.Lime);
                 Assert.Equal(new Microsoft.Xna.Framework.Graphics.Color(0, 255, 0), hullColor(model.getPlayer2()));
+
+                // while paused too, the two ships fly at each other
+                window.pause(null, EventArgs.Empty);
+                window.mPlayer2Ship.SelectedIndex = 0;
+                Assert.Same(model.getPlayer2(), opponent(model.getPlayer1()));
+                Assert.Same(model.getPlayer1(), opponent(model.getPlayer2()));
             }
         }
 
