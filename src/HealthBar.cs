@@ -65,6 +65,10 @@ namespace LastStarFighter
         }
         public void moveTo(Vector3 center)
         {
+            // The corners move along, so setHealth and resetBar keep the bars where they are moved.
+            Vector3 shift = new Vector3(center.X, center.Y, 0.0f) - mMaxBar.getLocation();
+            mMin += shift;
+            mMax += shift;
             mMaxBar.moveTo(center.X, center.Y);
             mHealthbar.moveTo(center.X, center.Y);
         }
