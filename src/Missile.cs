@@ -149,7 +149,8 @@ namespace LastStarFighter
         {
             UWB_BoundingVolume bulletBV = getBoundingVolume(eLevelofDetail.eLevel0);
             int count = bList.count();
-            for (int i = 0; i < count; i++)
+            // A dead missile hits nothing more, so it destroys one blaster at most.
+            for (int i = 0; i < count && !mIsDead; i++)
             {
                 // Every entry in bList is cast to Blaster, so the list must hold only Blasters.
                 Blaster blaster = (Blaster)bList.primitiveAt(i);

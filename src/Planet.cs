@@ -119,7 +119,8 @@ namespace LastStarFighter
             int freeLength = freeParticles.count();
             if (circle.isVisible())
             {
-                for (int i=0; i<freeLength; i++)
+                // The loops stop once the planet has exploded, so it explodes once.
+                for (int i=0; i<freeLength && circle.isVisible(); i++)
                 {
                     Blaster b = (Blaster)freeParticles.primitiveAt(i);
                     UWB_BoundingVolume bv = b.getBoundingVolume(eLevelofDetail.eHighest);
@@ -137,7 +138,7 @@ namespace LastStarFighter
                 }
             
                 freeLength = missiles.count();
-                for (int i = 0; i < freeLength; i++)
+                for (int i = 0; i < freeLength && circle.isVisible(); i++)
                 {
                     Missile b = (Missile)missiles.primitiveAt(i);
                     UWB_BoundingVolume bv = b.getBoundingVolume(eLevelofDetail.eHighest);

@@ -10,6 +10,8 @@ namespace LastStarFighter
     /// </summary>
     public class SunBurst : Blaster
     {
+        private byte mOriginalAlpha; // the alpha it was given, read when it starts to fade
+
         public SunBurst(Vector3 theCenter, float lifeSpan, float radius)
         {
             mCenter = theCenter;
@@ -20,11 +22,13 @@ namespace LastStarFighter
 
         public override void update(float elapsedSeconds)
         {
+            if (mTimeAlive == 0)
+                mOriginalAlpha = base.getFlatColor().A;
             mTimeAlive += elapsedSeconds;
             // Shrinks linearly to zero at the end of its life, and fades alpha at the same rate.
             base.setRadius(mOriginalRadius * (1-mTimeAlive/mLifeSpan));
             Color fade = base.getFlatColor();
-            fade = new Color(fade.R, fade.G, fade.B, (byte)(fade.A * (1 - mTimeAlive / mLifeSpan)));
+            fade = new Color(fade.R, fade.G, fade.B, (byte)(mOriginalAlpha * (1 - mTimeAlive / mLifeSpan)));
             base.setFlatColor(fade);
             Vector3 velocityOutward = mVelocity *elapsedSeconds;
             mCenter +=velocityOutward;
