@@ -40,7 +40,7 @@ namespace LastStarFighter
         {
             for (int i = 0; i < number; i++)
             {
-                Burn fire = new Burn(center, new Color((byte)255, (byte)UWB_Utility.UWB_RandomNumber(100, 255), (byte)0), size, lifeSpan);
+                Burn fire = new Burn(center, new Color(255, (byte)UWB_Utility.UWB_RandomNumber(100, 255), 0), size, lifeSpan);
                 // Random direction in the XY plane; if both components come out zero, Normalize
                 // yields NaN.
                 Vector3 dif = new Vector3(UWB_Utility.UWB_RandomNumber(-1, 1), UWB_Utility.UWB_RandomNumber(-1, 1), 0);
@@ -68,7 +68,7 @@ namespace LastStarFighter
             for (int i = 0; i < number; i++)
             {
                 // Red with a random green share gives colors from orange to yellow.
-                Burn fire = new Burn(center, new Color((byte)255, (byte)UWB_Utility.UWB_RandomNumber(100, 255), (byte)0), size, lifeSpan);
+                Burn fire = new Burn(center, new Color(255, (byte)UWB_Utility.UWB_RandomNumber(100, 255), 0), size, lifeSpan);
                 Vector3 dif = new Vector3(UWB_Utility.UWB_RandomNumber(-1, 1), UWB_Utility.UWB_RandomNumber(-1, 1), 0);
                 dif.Normalize();
                 // Adds the source's velocity so the burst moves along with it.

@@ -73,11 +73,11 @@ namespace LastStarFighter
             Blaster tempBlaster2 = new Blaster(offset2, mBlasterTime, mBlasterSize);
             tempBlaster.setDamage(mBlasterDamage);
             tempBlaster2.setDamage(mBlasterDamage);
-            tempBlaster.setFlatColor(new Color((byte)255, (byte)255, (byte)255));
+            tempBlaster.setFlatColor(new Color(255, 255, 255));
             // Adding the ship's velocity keeps shots moving away from a fast ship.
             tempBlaster.setVelocity(normalVector() * mBlasterSpeed + mVelocity);
             tempBlaster.setShadeMode(eShadeMode.SH_CONSTANT);
-            tempBlaster2.setFlatColor(new Color((byte)255, (byte)255, (byte)255));
+            tempBlaster2.setFlatColor(new Color(255, 255, 255));
             tempBlaster2.setVelocity(normalVector() * mBlasterSpeed + mVelocity);
             tempBlaster2.setShadeMode(eShadeMode.SH_CONSTANT);
             Program.getModel().appendFreeParticles(tempBlaster);
@@ -148,8 +148,8 @@ namespace LastStarFighter
                 Vector3 offset2 = new Vector3(1.2f, -4.5f, 0);
                 tempXNA.transformPoint(ref offset);
                 tempXNA.transformPoint(ref offset2);
-                Burn tempBurn = new Burn(offset, new Color((byte)255, (byte)200, (byte)0), 4.0f, .25f);
-                Burn tempBurn2 = new Burn(offset2, new Color((byte)255, (byte)200, (byte)0), 4.0f, .25f);
+                Burn tempBurn = new Burn(offset, new Color(255, 200, 0), 4.0f, .25f);
+                Burn tempBurn2 = new Burn(offset2, new Color(255, 200, 0), 4.0f, .25f);
                 // The exhaust inherits the ship's velocity so it trails from the nozzles instead
                 // of being left behind.
                 tempBurn.setVelocity(exhaustDirection * UWB_Utility.UWB_RandomNumber(1.0f,20.0f) + mVelocity);

@@ -22,10 +22,10 @@ namespace LastStarFighter
         public void resetBar()
         {
             mMaxBar = new UWB_PrimitiveRectangle();
-            mMaxBar.setFlatColor(new Color((byte)255, (byte)0, (byte)0));
+            mMaxBar.setFlatColor(new Color(255, 0, 0));
             mMaxBar.setShadeMode(eShadeMode.eFlatShader);
             mHealthbar = new UWB_PrimitiveRectangle();
-            mHealthbar.setFlatColor(new Color((byte)0, (byte)255, (byte)0));
+            mHealthbar.setFlatColor(new Color(0, 255, 0));
             mHealthbar.setShadeMode(eShadeMode.eFlatShader);
             mMaxBar.setCorners(mMin, mMax);
             mHealthbar.setCorners(mMin, mMax);

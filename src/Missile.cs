@@ -112,7 +112,7 @@ namespace LastStarFighter
                             Vector3 vect = -exVector;
                             vect.X += UWB_Utility.UWB_RandomNumber(-0.2f, 0.2f);
                             vect.Y += UWB_Utility.UWB_RandomNumber(-0.2f, 0.2f);
-                            Burn burn = new Burn(jetStart, new Color((byte)255, (byte)200, (byte)0), 4 * jetScale, .25f);
+                            Burn burn = new Burn(jetStart, new Color(255, 200, 0), 4 * jetScale, .25f);
                             burn.setVelocity(vect * UWB_Utility.UWB_RandomNumber(1, 20.0f) + mVelocity);
                             burn.setShadeMode(eShadeMode.eNone);
                             Program.getModel().appendExaust(burn);
@@ -164,7 +164,7 @@ namespace LastStarFighter
                         blaster.destroy();
                         // Marking the missile dead also spawns its fireworks.
                         setIsDead(true);
-                        Burn.addParticleExplosionToModel(blaster.getLocation(), 5, 0.2f, 20, new Color((byte)255, (byte)0, (byte)0));
+                        Burn.addParticleExplosionToModel(blaster.getLocation(), 5, 0.2f, 20, new Color(255, 0, 0));
                     }
                 }
             }

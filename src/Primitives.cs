@@ -29,8 +29,8 @@ namespace LastStarFighter
             // The background spans twice the world minimum and extends the top by a further
             // world-max Y. Bounds of (-300,-200)..(300,200) give (-600,-400)..(300,400).
             mBackground.setCorners(mWorldBounds.getMin() * 2.0f, mWorldBounds.getMax() + new Vector3(0, mWorldBounds.getMax().Y, 0));
-            ((UWB_Primitive)mBackground).enableTexturing(true);
-            ((UWB_Primitive)mBackground).setTextureFileName("background2");
+            mBackground.enableTexturing(true);
+            mBackground.setTextureFileName("background2");
             // mSolar begins as a plain Planet. createSunBurst later replaces it with a BlackHole,
             // so references to the old node are not kept up to date.
             mSolar = new Planet();
@@ -41,19 +41,19 @@ namespace LastStarFighter
             UWB_PrimitiveCircle planet = new UWB_PrimitiveCircle();
             planet.setCenter(location);
             planet.setRadius(30.0f);
-            ((UWB_Primitive)planet).enableTexturing(true);
-            ((UWB_Primitive)planet).setTextureFileName("BlackHole");
-            ((UWB_Primitive)planet).setVisible(false);
+            planet.enableTexturing(true);
+            planet.setTextureFileName("BlackHole");
+            planet.setVisible(false);
             mSolar.setPrimitive(planet);
 
             Planet p1 = new Planet();
             UWB_PrimitiveCircle pc1 = new UWB_PrimitiveCircle();
             pc1.setCenter(new Vector3(80, 0, 0));
             pc1.setRadius(5.0f);
-            ((UWB_Primitive)pc1).setFlatColor(new Color((byte)118, (byte)120, (byte)68));
-            ((UWB_Primitive)pc1).enableTexturing(true);
-            ((UWB_Primitive)pc1).setTextureFileName("BigPlanetGrey");
-            ((UWB_Primitive)pc1).setShadeMode(eShadeMode.SH_CONSTANT);
+            pc1.setFlatColor(new Color(118, 120, 68));
+            pc1.enableTexturing(true);
+            pc1.setTextureFileName("BigPlanetGrey");
+            pc1.setShadeMode(eShadeMode.SH_CONSTANT);
             p1.setPrimitive(pc1);
             p1.setRotation(10);
             // All three planets pivot on the system origin, so setRotation makes them orbit the
@@ -65,10 +65,10 @@ namespace LastStarFighter
             UWB_PrimitiveCircle pc2 = new UWB_PrimitiveCircle();
             pc2.setCenter(new Vector3(0, 140, 0));
             pc2.setRadius(8.0f);
-            ((UWB_Primitive)pc2).setFlatColor(new Color((byte)33, (byte)88, (byte)127));
-            ((UWB_Primitive)pc2).enableTexturing(true);
-            ((UWB_Primitive)pc2).setTextureFileName("BigPlanetBlue");
-            ((UWB_Primitive)pc2).setShadeMode(eShadeMode.SH_CONSTANT);
+            pc2.setFlatColor(new Color(33, 88, 127));
+            pc2.enableTexturing(true);
+            pc2.setTextureFileName("BigPlanetBlue");
+            pc2.setShadeMode(eShadeMode.SH_CONSTANT);
             p2.setPrimitive(pc2);
             p2.setRotation(5);
             p2.getXFormInfo().setPivot(location);
@@ -78,10 +78,10 @@ namespace LastStarFighter
             UWB_PrimitiveCircle pc3 = new UWB_PrimitiveCircle();
             pc3.setCenter(new Vector3(-220, 0, 0));
             pc3.setRadius(15.0f);
-            ((UWB_Primitive)pc3).setFlatColor(new Color((byte)139, (byte)69, (byte)19));
-            ((UWB_Primitive)pc3).enableTexturing(true);
-            ((UWB_Primitive)pc3).setTextureFileName("BigPlanet");
-            ((UWB_Primitive)pc3).setShadeMode(eShadeMode.SH_CONSTANT);
+            pc3.setFlatColor(new Color(139, 69, 19));
+            pc3.enableTexturing(true);
+            pc3.setTextureFileName("BigPlanet");
+            pc3.setShadeMode(eShadeMode.SH_CONSTANT);
             p3.setPrimitive(pc3);
             p3.setRotation(2);
             p3.getXFormInfo().setPivot(location);
@@ -129,12 +129,12 @@ namespace LastStarFighter
                 // Particle size grows with the stage: 0.5 at stage 0, 1.0 at 255 and 1.5 at 510.
                 tempBlaster = new SunBurst(center, .5f * (1 + sunStage/255), 4.0f);
                 if (sunStage <= 255)
-                    tempBlaster.setFlatColor(new Color((byte)255, (byte)(255 - sunStage), (byte)0, (byte)100));
+                    tempBlaster.setFlatColor(new Color(255, (byte)(255 - sunStage), 0, 100));
                 else if (sunStage < 255 * 2)
                     {
-                    tempBlaster.setFlatColor(new Color((byte)255, (byte)0, (byte)0, (byte)100));
+                    tempBlaster.setFlatColor(new Color(255, 0, 0, 100));
                     // Shading goes from 255 at stage 255 down to 0 at stage 510.
-                    tempBlaster.setShadingColor(new Color((byte)(255 * 2 - sunStage), (byte)(255 * 2 - sunStage), (byte)(255 * 2 - sunStage), (byte)100));
+                    tempBlaster.setShadingColor(new Color((byte)(255 * 2 - sunStage), (byte)(255 * 2 - sunStage), (byte)(255 * 2 - sunStage), 100));
                     }
                 else
                     {
@@ -147,8 +147,8 @@ namespace LastStarFighter
                             // This is a ring of 120 large, fast, high-damage particles: the star's
                             // final blast.
                             tempBlaster = new SunBurst(center, 10.0f, 15.0f);
-                            tempBlaster.setFlatColor(new Color((byte)255, (byte)255, (byte)255, (byte)100));
-                            tempBlaster.setShadingColor(new Color((byte)0, (byte)0, (byte)0, (byte)100));
+                            tempBlaster.setFlatColor(new Color(255, 255, 255, 100));
+                            tempBlaster.setShadingColor(new Color(0, 0, 0, 100));
                             tempVector = new Vector3(UWB_Utility.UWB_RandomNumber(-1.0f, 1.0f), UWB_Utility.UWB_RandomNumber(-1.0f, 1.0f), 0);
                             tempVector.Normalize();
                             tempBlaster.setVelocity(tempVector * 100.0f);
@@ -176,8 +176,8 @@ namespace LastStarFighter
                         UWB_PrimitiveCircle planet = new UWB_PrimitiveCircle();
                         planet.setCenter(location);
                         planet.setRadius(30.0f);
-                        ((UWB_Primitive)planet).enableTexturing(true);
-                        ((UWB_Primitive)planet).setTextureFileName("BlackHole");
+                        planet.enableTexturing(true);
+                        planet.setTextureFileName("BlackHole");
                         mSolar.setPrimitive(planet);
                         mStageOne++;
                         }
@@ -189,16 +189,16 @@ namespace LastStarFighter
                 tempVector = new Vector3(UWB_Utility.UWB_RandomNumber(-1.0f, 1.0f), UWB_Utility.UWB_RandomNumber(-1.0f, 1.0f), 0);
                 tempVector.Normalize();
                 tempBlaster.setVelocity(tempVector * UWB_Utility.UWB_RandomNumber(30.0f, 50.0f));
-                ((UWB_Primitive)tempBlaster).isBlendingEnabled();
-                ((UWB_Primitive)tempBlaster).setShadeMode(eShadeMode.SH_CONSTANT);
-                ((UWB_Primitive)tempBlaster).setDamage(50);
+                tempBlaster.isBlendingEnabled();
+                tempBlaster.setShadeMode(eShadeMode.SH_CONSTANT);
+                tempBlaster.setDamage(50);
                 Program.getModel().appendFreeParticles(tempBlaster);
                 }
             }
 
-        public override Microsoft.Xna.Framework.Vector3[] getStartingLocations()
+        public override Vector3[] getStartingLocations()
             {
-            Microsoft.Xna.Framework.Vector3[] locations = new Vector3[4];
+            Vector3[] locations = new Vector3[4];
             locations[0] = new Vector3(275, 130, 0);
             locations[1] = new Vector3(275, -80, 0);
             locations[2] = new Vector3(275, -10, 0);
@@ -206,7 +206,7 @@ namespace LastStarFighter
             return locations;
             }
 
-        public override Microsoft.Xna.Framework.Vector3 getPlayer1Start()
+        public override Vector3 getPlayer1Start()
             {
             return new Vector3(-275, 0, 0);
             }
@@ -232,7 +232,7 @@ namespace LastStarFighter
             // Invisible circle of radius 160 that serves as the collision sphere. It must stay at
             // index 0 because interactAll reads primitiveAt(0).
             pc1.setRadius(160);
-            ((UWB_Primitive)pc1).setVisible(false);
+            pc1.setVisible(false);
             pc1.setCenter(pivot);
             parentList.append(pc1);
 
@@ -250,8 +250,8 @@ namespace LastStarFighter
                 UWB_PrimitiveCircle tempPC = new UWB_PrimitiveCircle();
                 tempPC.setCenter(tempVector);
                 tempPC.setRadius(UWB_Utility.UWB_RandomNumber(1, 5));
-                ((UWB_Primitive)tempPC).setFlatColor(new Color(rgbcolor, rgbcolor, rgbcolor));
-                ((UWB_Primitive)tempPC).setShadeMode(eShadeMode.SH_CONSTANT);
+                tempPC.setFlatColor(new Color(rgbcolor, rgbcolor, rgbcolor));
+                tempPC.setShadeMode(eShadeMode.SH_CONSTANT);
                 parentList.append(tempPC);
                 }
 
@@ -272,7 +272,7 @@ namespace LastStarFighter
                     rgbcolor = (byte)(120 + 100 * (1- (radius - 5)/5.0f));
                 else
                     rgbcolor = (byte)(120 + 100 * (radius/5));
-                ((UWB_Primitive)pc2).setFlatColor(new Color(rgbcolor, rgbcolor, rgbcolor));
+                pc2.setFlatColor(new Color(rgbcolor, rgbcolor, rgbcolor));
                 pc2.setLocation(tempVector);
                 parentList.append(pc2);
                 }
@@ -336,7 +336,7 @@ namespace LastStarFighter
                 for (int x = 0; x < max; ++x)
                     {
                     Blaster tempBlaster = (Blaster)freeParticles.primitiveAt(x);
-                    UWB_BoundingVolume bv = (tempBlaster).getBoundingVolume(eLevelofDetail.LL_FULL);
+                    UWB_BoundingVolume bv = tempBlaster.getBoundingVolume(eLevelofDetail.LL_FULL);
                     if (bv.intersects(nbs))
                         tempBlaster.destroy();
                     }
@@ -346,7 +346,7 @@ namespace LastStarFighter
                 for (int x = 0; x < max; ++x)
                     {
                     Missile tempMissile = (Missile)missiles.primitiveAt(x);
-                    UWB_BoundingVolume bv = (tempMissile).getBoundingVolume(eLevelofDetail.LL_FULL);
+                    UWB_BoundingVolume bv = tempMissile.getBoundingVolume(eLevelofDetail.LL_FULL);
                     if (nbs.intersects(bv))
                         tempMissile.setIsDead(true);
                     }

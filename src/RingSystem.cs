@@ -68,7 +68,7 @@ namespace LastStarFighter
             c2.setCenter(new Vector3(0, 0, 0));
             p2.getXFormInfo().setTranslation(new Vector3(200, 0, 0));
             c2.setRadius(5);
-            c2.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color((byte)33, (byte)88, (byte)127));
+            c2.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(33, 88, 127));
             c2.enableTexturing(true);
             c2.setTextureFileName("BigPlanetBlue");
             p2.setPrimitive(c2);
@@ -98,7 +98,7 @@ namespace LastStarFighter
             c3.setCenter(new Vector3(0, 0, 0));
             p3.getXFormInfo().setTranslation(new Vector3(540, 0, 0));
             c3.setRadius(15);
-            c3.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color((byte)118, (byte)120, (byte)68));
+            c3.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(118, 120, 68));
             c3.enableTexturing(true);
             c3.setTextureFileName("BigPlanetGrey");
             p3.setPrimitive(c3);

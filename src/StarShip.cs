@@ -62,22 +62,20 @@ namespace LastStarFighter {
                 switch (mType) {
                     // two blasters
                     case 0:
-                        x1 = new Vector3((float)-2.5, (float)0.85, 0);
-                        x2 = new Vector3((float)2.5, (float)0.85, 0);
+                        x1 = new Vector3(-2.5f, 0.85f, 0);
+                        x2 = new Vector3(2.5f, 0.85f, 0);
                         aLocalDrawHelper.transformPoint(ref x1);
                         aLocalDrawHelper.transformPoint(ref x2);
-                        blaster = new Blaster(x1, (float)1.2, (float)1);
-                        blaster2 = new Blaster(x2, (float)1.2, (float)1);
-                        blaster.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(255,
-                                    (byte)255, (byte)255));
+                        blaster = new Blaster(x1, 1.2f, 1f);
+                        blaster2 = new Blaster(x2, 1.2f, 1f);
+                        blaster.setFlatColor(new Color(255, 255, 255));
                         // Shots inherit the ship's velocity on top of 50 units along the nose, so
                         // a moving ship never overtakes its own fire.
                         blaster.setVelocity(normalVector() * 50 + mVelocity);
                         blaster.setShadeMode(eShadeMode.FlatColor);
                         blaster.setDamage(5f);
                         blaster2.setDamage(5f);
-                        blaster2.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(255,
-                                    (byte)255, (byte)255));
+                        blaster2.setFlatColor(new Color(255, 255, 255));
                         blaster2.setVelocity(normalVector() * 50 + mVelocity);
                         blaster2.setShadeMode(eShadeMode.FlatColor);
                         Program.getModel().appendFreeParticles(blaster);
@@ -85,20 +83,18 @@ namespace LastStarFighter {
                         break;
                     // two blasters
                     case 1:
-                        x1 = new Vector3((float)-5.0, (float)1.5, 0);
-                        x2 = new Vector3((float)5.0, (float)1.5, 0);
+                        x1 = new Vector3(-5.0f, 1.5f, 0);
+                        x2 = new Vector3(5.0f, 1.5f, 0);
                         aLocalDrawHelper.transformPoint(ref x1);
                         aLocalDrawHelper.transformPoint(ref x2);
-                        blaster = new Blaster(x1, (float)2.0, (float)1);
-                        blaster2 = new Blaster(x2, (float)2.0, (float)1);
+                        blaster = new Blaster(x1, 2.0f, 1f);
+                        blaster2 = new Blaster(x2, 2.0f, 1f);
                         blaster.setDamage(5f);
                         blaster2.setDamage(5f);
-                        blaster.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(255,
-                                (byte)255, (byte)255));
+                        blaster.setFlatColor(new Color(255, 255, 255));
                         blaster.setVelocity(normalVector() * 50 + mVelocity);
                         blaster.setShadeMode(eShadeMode.FlatColor);
-                        blaster2.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(255,
-                                (byte)255, (byte)255));
+                        blaster2.setFlatColor(new Color(255, 255, 255));
                         blaster2.setVelocity(normalVector() * 50 + mVelocity);
                         blaster2.setShadeMode(eShadeMode.FlatColor);
                         Program.getModel().appendFreeParticles(blaster);
@@ -106,12 +102,11 @@ namespace LastStarFighter {
                         break;
                     // one blaster
                     case 2:
-                        x1 = new Vector3((float)0.0, (float)4.8, 0);
+                        x1 = new Vector3(0.0f, 4.8f, 0);
                         aLocalDrawHelper.transformPoint(ref x1);
-                        blaster = new Blaster(x1, (float)0.8, (float)1);
+                        blaster = new Blaster(x1, 0.8f, 1f);
                         blaster.setDamage(5f);
-                        blaster.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(255,
-                                    (byte)255, (byte)255));
+                        blaster.setFlatColor(new Color(255, 255, 255));
                         blaster.setVelocity(normalVector() * 50 + mVelocity);
                         blaster.setShadeMode(eShadeMode.FlatColor);
                         Program.getModel().appendFreeParticles(blaster);
@@ -135,9 +130,9 @@ namespace LastStarFighter {
                 switch (mType) {
                     // one missile center hardpoint
                     case 0:
-                        x1 = new Vector3((float)0.0, (float)6.0, 0);
+                        x1 = new Vector3(0.0f, 6.0f, 0);
                         aLocalDrawHelper.transformPoint(ref x1);
-                        missile = new Missile(x1, (float)0.5, (float)0.4, mMissileBoostTime);
+                        missile = new Missile(x1, 0.5f, 0.4f, mMissileBoostTime);
                         // The missile's target is read from mOppShip when it is fired. That ship
                         // should be set through setOpponentShip first.
                         missile.setTargetShip(mOppShip);
@@ -146,9 +141,9 @@ namespace LastStarFighter {
                         break;
                     // one missile center hardpoint
                     case 1:
-                        x1 = new Vector3((float)0.0, (float)6.0, 0);
+                        x1 = new Vector3(0.0f, 6.0f, 0);
                         aLocalDrawHelper.transformPoint(ref x1);
-                        missile = new Missile(x1, (float)0.75, (float)0.4, mMissileBoostTime);
+                        missile = new Missile(x1, 0.75f, 0.4f, mMissileBoostTime);
                         missile.setTargetShip(mOppShip);
                         missile.setDamage(20f);
                         Program.getModel().appendMissiles(missile);
@@ -156,12 +151,12 @@ namespace LastStarFighter {
                     // two
                     case 2:
                         Vector3 x2;
-                        x1 = new Vector3((float)-3.5, (float)3.5, 0);
-                        x2 = new Vector3((float)3.5, (float)3.5, 0);
+                        x1 = new Vector3(-3.5f, 3.5f, 0);
+                        x2 = new Vector3(3.5f, 3.5f, 0);
                         aLocalDrawHelper.transformPoint(ref x1);
                         aLocalDrawHelper.transformPoint(ref x2);
-                        missile = new Missile(x1, (float)0.6, (float)0.4, mMissileBoostTime);
-                        Missile missile2 = new Missile(x2, (float)0.6, (float)0.4, mMissileBoostTime);
+                        missile = new Missile(x1, 0.6f, 0.4f, mMissileBoostTime);
+                        Missile missile2 = new Missile(x2, 0.6f, 0.4f, mMissileBoostTime);
                         missile.setTargetShip(mOppShip);
                         missile.setDamage(20f);
                         missile2.setTargetShip(mOppShip);
@@ -180,15 +175,15 @@ namespace LastStarFighter {
             switch (mType) {
                     // slow friction
                 case 0:
-                    mVelocity *= (float)0.9;
+                    mVelocity *= 0.9f;
                     break;
                 case 1:
-                    mVelocity *= (float)0.95;
+                    mVelocity *= 0.95f;
                     break;
                 case 2:
                     break;
                 case 3:
-                    mVelocity *= (float)0.8;
+                    mVelocity *= 0.8f;
                     break;
             }
             
@@ -207,9 +202,9 @@ namespace LastStarFighter {
             switch (type) {
                 case 0:
                     mPrimitive = new PrimitiveStarShip(mColor);
-                    mAccel = (float)1.8;
+                    mAccel = 1.8f;
                     mRotationSpeed = 10f;
-                    mPrimaryReload = (float)0.25;
+                    mPrimaryReload = 0.25f;
                     mSecondaryReload = 5f;
                     // The missile timer starts at the reload time, so the first missile is ready
                     // as soon as the type is set.
@@ -217,19 +212,19 @@ namespace LastStarFighter {
                     break;
                 case 1:
                     mPrimitive = new PrimitiveBirdWing(mColor);
-                    mAccel = (float)1.5;
+                    mAccel = 1.5f;
                     mRotationSpeed = 15f;
-                    mPrimaryReload = (float)0.45;
+                    mPrimaryReload = 0.45f;
                     mSecondaryReload = 3f;
                     mTimeSinceSecondary = 3f;
                     break;
                 case 2:
                     mPrimitive = new PrimitiveVWing(mColor);
-                    mAccel = (float)2.0;
-                    mRotationSpeed = (float)20.0;
-                    mPrimaryReload = (float)0.05;
-                    mSecondaryReload = (float)7.0;
-                    mTimeSinceSecondary = (float)7.0;
+                    mAccel = 2.0f;
+                    mRotationSpeed = 20.0f;
+                    mPrimaryReload = 0.05f;
+                    mSecondaryReload = 7.0f;
+                    mTimeSinceSecondary = 7.0f;
                     break;
         }
         }
@@ -307,7 +302,7 @@ namespace LastStarFighter {
         
         public Vector3 checkBoundary() { // if world is not wrapped, use this
             Vector3 currCenter = mXFormInfo.getTranslation();
-            UWB_BoundingSphere tempSphere = new UWB_BoundingSphere(currCenter, (float)0.001);
+            UWB_BoundingSphere tempSphere = new UWB_BoundingSphere(currCenter, 0.001f);
             // The tiny sphere is just a point test. A center outside the world bound is returned
             // unchanged, so the screen clamp applies only to ships still inside the world.
             if (!tempSphere.intersects(Program.getModel().getWorldBound()))
@@ -324,39 +319,39 @@ namespace LastStarFighter {
             // The clamp line sits 10 units inside each edge. With a width of 200, X is held at 90
             // or -90. Only the velocity part along the clamped axis is zeroed.
             if (currCenter.X > (width / 2 - 10)) {
-                position = new Vector3(width / 2 - 10, currCenter.Y, (float)0.0);
+                position = new Vector3(width / 2 - 10, currCenter.Y, 0.0f);
                 vel.X = 0;
             }
             else if (currCenter.X < (-(width / 2) + 10)) {
-                position = new Vector3((-(width / 2) + 10), currCenter.Y, (float)0.0);
+                position = new Vector3((-(width / 2) + 10), currCenter.Y, 0.0f);
                 vel.X = 0;
             }
             else if (currCenter.Y > (height / 2 - 10)) {
-                position = new Vector3(currCenter.X, (height / 2 - 10), (float)0.0);
+                position = new Vector3(currCenter.X, (height / 2 - 10), 0.0f);
                 vel.Y = 0;
             }
             else if (currCenter.Y < (-(height / 2) + 10)) {
-                position = new Vector3(currCenter.X, (-(height / 2) + 10), (float)0.0);
+                position = new Vector3(currCenter.X, (-(height / 2) + 10), 0.0f);
                 vel.Y = 0;
             }
 
             // The single-axis chain above fixes only one axis. These corner checks run afterwards
             // and override it, pinning both axes and stopping the ship completely.
             if (currCenter.X > (width / 2 - 10) && currCenter.Y > (height / 2 - 10)) {
-                position = new Vector3(width / 2 - 10, height / 2 - 10, (float)0.0);
-                vel = new Vector3((float)0.0, (float)0.0, (float)0.0);
+                position = new Vector3(width / 2 - 10, height / 2 - 10, 0.0f);
+                vel = new Vector3(0.0f, 0.0f, 0.0f);
             }
             else if (currCenter.X > (width / 2 - 10) && currCenter.Y < (-(height / 2) + 10)) {
-                position = new Vector3(width / 2 - 10, (-(height / 2) + 10), (float)0.0);
-                vel = new Vector3((float)0.0, (float)0.0, (float)0.0);
+                position = new Vector3(width / 2 - 10, (-(height / 2) + 10), 0.0f);
+                vel = new Vector3(0.0f, 0.0f, 0.0f);
             }
             else if (currCenter.X < (-(width / 2) + 10) && currCenter.Y > (height / 2 - 10)) {
-                position = new Vector3((-(width / 2) + 10), height / 2 - 10, (float)0.0);
-                vel = new Vector3((float)0.0, (float)0.0, (float)0.0);
+                position = new Vector3((-(width / 2) + 10), height / 2 - 10, 0.0f);
+                vel = new Vector3(0.0f, 0.0f, 0.0f);
             }
             else if (currCenter.X < (-(width / 2) + 10) && currCenter.Y < (-(height / 2) + 10)) {
-                position = new Vector3((-(width / 2) + 10), (-(height / 2) + 10), (float)0.0);
-                vel = new Vector3((float)0.0, (float)0.0, (float)0.0);
+                position = new Vector3((-(width / 2) + 10), (-(height / 2) + 10), 0.0f);
+                vel = new Vector3(0.0f, 0.0f, 0.0f);
             }
             // also reset ship velocity so it doesn't keep going at max speed that makes it look like it is bouncing
             mVelocity = vel;
@@ -427,7 +422,7 @@ namespace LastStarFighter {
             // Adding 1.57 (about pi/2) to the rotation makes the nose point along local +Y. At
             // rotation 0 the result is about (0, 1, 0), which matches the hardpoints that all have
             // positive Y.
-            return new Vector3((float)System.Math.Cos(mXFormInfo.getRotationInRadians() + (float)1.57), (float)System.Math.Sin(mXFormInfo.getRotationInRadians() + (float)1.57), 0);
+            return new Vector3((float)System.Math.Cos(mXFormInfo.getRotationInRadians() + 1.57f), (float)System.Math.Sin(mXFormInfo.getRotationInRadians() + 1.57f), 0);
         }
 
         public void setColor(Color color) {
@@ -446,7 +441,7 @@ namespace LastStarFighter {
             UWB_Array<UWB_BoundingSphere> sphereList = getXformedBounds().getSphereList();
             for (int i = 0, n = sphereList.count(); i < n; ++i) {
                 Vector3 c = sphereList.getItem(i).getCenter();
-                Burn.addFireWorksToModel(c, mVelocity, size, (float)1, (float)2, (float)20);
+                Burn.addFireWorksToModel(c, mVelocity, size, 1f, 2f, 20f);
             }
         }
 
@@ -516,7 +511,7 @@ namespace LastStarFighter {
 
         public void updateAIShip(float elapsedSeconds) { 
             // update fires first
-            Vector3 vel = new Microsoft.Xna.Framework.Vector3();
+            Vector3 vel = new Vector3();
             // mOppShip is used here before any null check, so setOpponentShip must be called
             // before the first AI update.
             if (!mOppShip.isExploded()) {
@@ -572,7 +567,7 @@ namespace LastStarFighter {
                 else if (getDistance(mOppShip) > 75) { // slightly back up so we can re-engage
                     // Vector3 *= Vector3 multiplies each component separately. (15, 15, 0) * vel
                     // gives (15·vel.X, 15·vel.Y, 0), a 15-unit start along vel.
-                    mVelocity = new Vector3(15f, 15f, (float)0); // initial velocity which avoids ship being stuck from max speed
+                    mVelocity = new Vector3(15f, 15f, 0f); // initial velocity which avoids ship being stuck from max speed
                     mVelocity *= vel;
                     updateType(elapsedSeconds, true); // accelerates ship again so still increments after the first boost
                 }
@@ -592,7 +587,7 @@ namespace LastStarFighter {
 
         public bool intersectSolar (UWB_BoundingSphere solarObjectBounds) { // avoid sun if intersects
             // The ship is treated as a sphere of radius 8 around its center for the sun test.
-            UWB_BoundingSphere worldObjectBounds = new UWB_BoundingSphere(mXFormInfo.getTranslation(), (float)8.0);
+            UWB_BoundingSphere worldObjectBounds = new UWB_BoundingSphere(mXFormInfo.getTranslation(), 8.0f);
             return worldObjectBounds.intersects(solarObjectBounds);
         }
 
@@ -604,7 +599,7 @@ namespace LastStarFighter {
             // v2 points 3.14 radians from the rotation, which is opposite the local +X axis. The
             // dot product with the target direction lies in [-1, 1] and is added as radians, so
             // each call turns the ship at most about 1 radian.
-            Vector3 v2 = new Vector3((float)System.Math.Cos(angle + 3.14f), (float)System.Math.Sin(angle + 3.14f), (float)0);
+            Vector3 v2 = new Vector3((float)System.Math.Cos(angle + 3.14f), (float)System.Math.Sin(angle + 3.14f), 0f);
             v2.Normalize();
             float dot = 0f;
             Vector3.Dot(ref v2, ref dTarget, out dot);
@@ -625,10 +620,10 @@ namespace LastStarFighter {
             if (crossProduct.Z < 0) {
                 // (-y, x) is the sun direction turned 90 degrees counter-clockwise. The else
                 // branch uses (y, -x), turned 90 degrees clockwise.
-                target = new Vector3(-1 * sunVector.Y, sunVector.X, (float)0.0);
+                target = new Vector3(-1 * sunVector.Y, sunVector.X, 0.0f);
             }
             else { // otherwise swap them
-                target = new Vector3(sunVector.Y, -1 * sunVector.X, (float)0.0);
+                target = new Vector3(sunVector.Y, -1 * sunVector.X, 0.0f);
             }
             // if the angle between the opps ship position and the target is at most pi/2, that
             // is a dot product that is not negative, the target goes that way towards it
@@ -637,7 +632,7 @@ namespace LastStarFighter {
                 target.Normalize();
                 // The per-component multiply gives 10 units along the normalized perpendicular.
                 // For example, target (0.6, 0.8) gives a velocity of (6, 8).
-                mVelocity = new Vector3(10.0f, 10.0f, (float)0); // temp velocity
+                mVelocity = new Vector3(10.0f, 10.0f, 0f); // temp velocity
                 mVelocity *= target;
             }
             return target;

@@ -45,12 +45,12 @@ namespace LastStarFighter
                 // darkening shading.
                 if (sunStage <= 255)
                 {
-                    fire.setFlatColor(new Color(255, (byte)(255 - sunStage), (byte)0, (byte)100));
+                    fire.setFlatColor(new Color(255, (byte)(255 - sunStage), 0, 100));
                 }
                 else if (sunStage < 510)
                 {
-                    fire.setFlatColor(new Color(255, (byte)0, (byte)0, (byte)100));
-                    fire.setShadingColor(new Color((byte)(510 - sunStage), (byte)(510 - sunStage), (byte)(510 - sunStage), (byte)100));
+                    fire.setFlatColor(new Color(255, 0, 0, 100));
+                    fire.setShadingColor(new Color((byte)(510 - sunStage), (byte)(510 - sunStage), (byte)(510 - sunStage), 100));
                 }
                 else 
                 { // we make the final blast extra escpecially nice
