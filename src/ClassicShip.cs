@@ -25,7 +25,7 @@ namespace LastStarFighter
             mTurning = 0.0f;
             mXFormInfo.setTranslation(theCenter);
             mXFormInfo.setScale(new Vector3(scale, scale, 1));
-            mVelocity = new Vector3(0, 0, 0);
+            mVelocity = Vector3.Zero;
             mType = 0;
             mPrimitive = new PrimitiveStarShip(mColor);
 

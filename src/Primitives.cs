@@ -37,7 +37,7 @@ namespace LastStarFighter
             mSunStage = 0;
             mStageOne = 0;
 
-            Vector3 location = new Vector3(0, 0, 0);
+            Vector3 location = Vector3.Zero;
             UWB_PrimitiveCircle planet = new UWB_PrimitiveCircle();
             planet.setCenter(location);
             planet.setRadius(30.0f);
@@ -172,7 +172,7 @@ namespace LastStarFighter
                         // 30-radius primitive. mStageOne then reaches 3, which stops update from
                         // calling here again.
                         mSolar = new BlackHole();
-                        Vector3 location = new Vector3(0, 0, 0);
+                        Vector3 location = Vector3.Zero;
                         UWB_PrimitiveCircle planet = new UWB_PrimitiveCircle();
                         planet.setCenter(location);
                         planet.setRadius(30.0f);
@@ -214,7 +214,7 @@ namespace LastStarFighter
         public override UWB_BoundingSphere getBoundingSphere()
             {
             // Fixed sphere of radius 100 at the origin, independent of the current central node.
-            UWB_BoundingSphere boundingSphere = new UWB_BoundingSphere(new Vector3(0, 0, 0), 100);
+            UWB_BoundingSphere boundingSphere = new UWB_BoundingSphere(Vector3.Zero, 100);
             return boundingSphere;
             }
         }

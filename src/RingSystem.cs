@@ -65,7 +65,7 @@ namespace LastStarFighter
             child2.getPrimitive().moveTo(-14, 0);
             p2.insertChildNode(child2);
             UWB_PrimitiveCircle c2 = new UWB_PrimitiveCircle();
-            c2.setCenter(new Vector3(0, 0, 0));
+            c2.setCenter(Vector3.Zero);
             p2.getXFormInfo().setTranslation(new Vector3(200, 0, 0));
             c2.setRadius(5);
             c2.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(33, 88, 127));
@@ -95,7 +95,7 @@ namespace LastStarFighter
             p3.insertChildNode(child3);
 
             UWB_PrimitiveCircle c3 = new UWB_PrimitiveCircle();
-            c3.setCenter(new Vector3(0, 0, 0));
+            c3.setCenter(Vector3.Zero);
             p3.getXFormInfo().setTranslation(new Vector3(540, 0, 0));
             c3.setRadius(15);
             c3.setFlatColor(new Microsoft.Xna.Framework.Graphics.Color(118, 120, 68));

@@ -125,7 +125,7 @@ namespace LastStarFighter
         /*returns the bounding sphere of the solar system (default a tiny sphere at the origin)*/
         public virtual UWB_BoundingSphere getBoundingSphere()
         {
-            UWB_BoundingSphere sphere = new UWB_BoundingSphere(new Vector3(0.0f, 0.0f, 0.0f), 0.1f);
+            UWB_BoundingSphere sphere = new UWB_BoundingSphere(Vector3.Zero, 0.1f);
             return sphere;
         }
 

@@ -339,19 +339,19 @@ namespace LastStarFighter {
             // and override it, pinning both axes and stopping the ship completely.
             if (currCenter.X > (width / 2 - 10) && currCenter.Y > (height / 2 - 10)) {
                 position = new Vector3(width / 2 - 10, height / 2 - 10, 0.0f);
-                vel = new Vector3(0.0f, 0.0f, 0.0f);
+                vel = Vector3.Zero;
             }
             else if (currCenter.X > (width / 2 - 10) && currCenter.Y < (-(height / 2) + 10)) {
                 position = new Vector3(width / 2 - 10, (-(height / 2) + 10), 0.0f);
-                vel = new Vector3(0.0f, 0.0f, 0.0f);
+                vel = Vector3.Zero;
             }
             else if (currCenter.X < (-(width / 2) + 10) && currCenter.Y > (height / 2 - 10)) {
                 position = new Vector3((-(width / 2) + 10), height / 2 - 10, 0.0f);
-                vel = new Vector3(0.0f, 0.0f, 0.0f);
+                vel = Vector3.Zero;
             }
             else if (currCenter.X < (-(width / 2) + 10) && currCenter.Y < (-(height / 2) + 10)) {
                 position = new Vector3((-(width / 2) + 10), (-(height / 2) + 10), 0.0f);
-                vel = new Vector3(0.0f, 0.0f, 0.0f);
+                vel = Vector3.Zero;
             }
             // also reset ship velocity so it doesn't keep going at max speed that makes it look like it is bouncing
             mVelocity = vel;
@@ -411,7 +411,7 @@ namespace LastStarFighter {
                 UWB_BoundingSphere b = new UWB_BoundingSphere(c, boundingSphere.getRadius());
                 t.append(b);
             }
-            return new BoundingSphereList(t, new Vector3(0, 0, 0));
+            return new BoundingSphereList(t, Vector3.Zero);
         }
 
         public int getType() {
@@ -511,7 +511,7 @@ namespace LastStarFighter {
 
         public void updateAIShip(float elapsedSeconds) { 
             // update fires first
-            Vector3 vel = new Vector3();
+            Vector3 vel = Vector3.Zero;
             // mOppShip is used here before any null check, so setOpponentShip must be called
             // before the first AI update.
             if (!mOppShip.isExploded()) {

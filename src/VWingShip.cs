@@ -16,7 +16,7 @@ namespace LastStarFighter
             mXFormInfo.setTranslation(theCenter);
             mXFormInfo.setScale(new Vector3(scale, scale, 1));
 
-            mVelocity = new Vector3(0.0f, 0.0f, 0.0f);
+            mVelocity = Vector3.Zero;
             mType = 2;
             mPrimitive = new PrimitiveVWing(mColor);
 
