@@ -65,8 +65,7 @@ namespace LastStarFighter
             mTimeAlive += elapsedSeconds;
             if (!armed())
             {
-                Vector3 vel = mVelocity * elapsedSeconds;
-                mCenter += vel;
+                mCenter += mVelocity * elapsedSeconds;
                 if (mTargetShip != null)
                 {
                     // Turns at a rate set by the dot product, so the turn slows as the missile
@@ -126,8 +125,7 @@ namespace LastStarFighter
                 else
                 {
                     //Fly forward in straight line...
-                    Vector3 vel = mVelocity * elapsedSeconds;
-                    mCenter += vel;
+                    mCenter += mVelocity * elapsedSeconds;
                 }
             }
             base.update(elapsedSeconds);

@@ -469,12 +469,10 @@ namespace LastStarFighter
         public void addAIShip(Vector3 center)
         {
             
-            StarShip s = new StarShip();
+            StarShip s;
             // The cast truncates. 0 and 1 pick the first two hulls, and anything else, including
             // an upper bound of 3, falls to the V-wing.
-            int rand = (int)(UWB_Utility.UWB_RandomNumber(0f, 3f));
-            int num = (rand);
-            switch (num)
+            switch ((int)UWB_Utility.UWB_RandomNumber(0f, 3f))
             {
                 case 0:
                     s = new ClassicShip(center, new Color(255, 255, 0),1.5f);

@@ -30,8 +30,7 @@ namespace LastStarFighter
             Color fade = base.getFlatColor();
             fade = new Color(fade.R, fade.G, fade.B, (byte)(mOriginalAlpha * (1 - mTimeAlive / mLifeSpan)));
             base.setFlatColor(fade);
-            Vector3 velocityOutward = mVelocity *elapsedSeconds;
-            mCenter +=velocityOutward;
+            mCenter += mVelocity * elapsedSeconds;
             mBounds.setCenter(mCenter);
         }
 
