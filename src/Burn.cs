@@ -20,10 +20,9 @@ namespace LastStarFighter
             mFlatColor = color;
         }
 
-        public bool stillAlive()
+        public bool isExpired()
         {
-            // True once the lifespan has passed, despite the name, so callers treat true as
-            // expired.
+            // True once the lifespan has passed.
             return mLifeSpan < mTimeAlive;
         }
 

@@ -419,7 +419,7 @@ namespace LastStarFighter
             for (int i = 0; i < n; i++)
             {
                 Burn temp = (Burn)mExaust.primitiveAt(i);
-                if (temp.stillAlive())
+                if (temp.isExpired())
                 {
                     mExaust.deletePrimitiveAt(i);
                     i--;

@@ -35,7 +35,7 @@ namespace LastStarFighter
             // so references to the old node are not kept up to date.
             mSolar = new Planet();
             mSunStage = 0;
-            mStageOne = 0;
+            mCollapseStep = 0;
 
             Vector3 location = Vector3.Zero;
             UWB_PrimitiveCircle planet = new UWB_PrimitiveCircle();
@@ -90,9 +90,9 @@ namespace LastStarFighter
         public override void update(float elapsedSeconds)
             {
             base.update(elapsedSeconds);
-            // Bursts stop once mStageOne reaches 3, which happens either after the collapse or
+            // Bursts stop once mCollapseStep reaches 3, which happens either after the collapse or
             // from setStage(true).
-            if (mStageOne < 3)
+            if (mCollapseStep < 3)
                 {
                 createSunBurst(mSolar.getPrimitive().getLocation(), 10, mSunStage);
                 // The stage keeps rising after the color range ends, because the collapse steps in
@@ -106,7 +106,7 @@ namespace LastStarFighter
                 {
                 // Jumps straight to the final stage. Update stops emitting bursts and the hidden
                 // black hole primitive is shown.
-                mStageOne = 3;
+                mCollapseStep = 3;
                 mSolar.setVisible(true);
                 }
             }
@@ -139,8 +139,8 @@ namespace LastStarFighter
                 else
                     {
                     // Each collapse step runs once. It returns from the whole call, so only one
-                    // step can happen per update, and mStageOne enforces the order.
-                    if (sunStage > 255 * 2 && mStageOne == 0)
+                    // step can happen per update, and mCollapseStep enforces the order.
+                    if (sunStage > 255 * 2 && mCollapseStep == 0)
                         {
                         for (int j = 0; j < 120; ++j)
                             {
@@ -155,21 +155,21 @@ namespace LastStarFighter
                             tempBlaster.setDamage(1000);
                             Program.getModel().appendFreeParticles(tempBlaster);
                             }
-                        mStageOne++;
+                        mCollapseStep++;
                         return;
                         }
                     // The 10 and 30 margins past 510 space the fireworks and the collapse a few
                     // updates after the blast.
-                    if (sunStage > 255 * 2 + 10 && mStageOne == 1)
+                    if (sunStage > 255 * 2 + 10 && mCollapseStep == 1)
                         {
                         Burn.addFireWorksToModel(center, 100, 4f, 3f, 30, new Color(255, 150, 200));
-                        mStageOne++;
+                        mCollapseStep++;
                         return;
                         }
-                    if (sunStage > 255 * 2 + 30 && mStageOne == 2)
+                    if (sunStage > 255 * 2 + 30 && mCollapseStep == 2)
                         {
                         // Swaps the central node for a BlackHole with a visible copy of the
-                        // 30-radius primitive. mStageOne then reaches 3, which stops update from
+                        // 30-radius primitive. mCollapseStep then reaches 3, which stops update from
                         // calling here again.
                         mSolar = new BlackHole();
                         Vector3 location = Vector3.Zero;
@@ -179,7 +179,7 @@ namespace LastStarFighter
                         planet.enableTexturing(true);
                         planet.setTextureFileName("BlackHole");
                         mSolar.setPrimitive(planet);
-                        mStageOne++;
+                        mCollapseStep++;
                         }
                     // Past stage 510, no ordinary bursts are emitted, even between the collapse
                     // steps.

@@ -22,7 +22,7 @@ namespace LastStarFighter
 		protected bool mIsWrap;
 
         /*solar system stage based on time*/
-        protected int mStageOne;
+        protected int mCollapseStep;
         protected float mSunStage;
         protected float mSunStageFactor;
 
